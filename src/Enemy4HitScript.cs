@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class Enemy4HitScript : MonoBehaviour {
+    public float BASEspeed = 2.0f;                  // 移動速度
+
+    Rigidbody _RB;
+    EnemyScript _linkEscript;
+    // Use this for initialization
+    void Start() {
+        _RB = transform.GetComponent<Rigidbody>();
+        _linkEscript = GetComponent<EnemyScript>();
+    }
+
+    // Update is called once per frame
+    void FixedUpdate() {
+        if (_linkEscript.getDeath()) {
+            return;
+        }
+        // もう少し考えた方が言いとはわかっているんですが、衝突した時の処理なんだから別でもいいかなぁ、って
+        float maxH = _linkEscript.MAXhp;
+        float nowH = _linkEscript._hp;
+        float bas = _linkEscript._enemySpeed;
+        // Same speed rule: base * 2 * hp/max, keeping the current direction.
+        float speed = bas * BASEspeed * nowH / maxH;
+        Vector3 val = _RB.velocity.normalized;
+        _RB.velocity = val * speed;
+    }
+}
