@@ -41,7 +41,7 @@ namespace UnityEngine {
 	}
 
 	public static class Application {
-		public static string dataPath = AppContext.BaseDirectory;
+		public static string dataPath = Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory);
 		public static string persistentDataPath = Path.Combine(AppContext.BaseDirectory, "save");
 		public static int targetFrameRate;
 		internal static readonly byte[] blankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC");
