@@ -37,8 +37,8 @@ public class EnemyDistanceScript : MonoBehaviour {
         float total = 0.0f;
         for (int i = 0; i < 8; i++) {
 
-            // Integer division happens first: i * 360 / 9 gives steps of 40 degrees.
-            float ang = (i * 360 / 9) * Mathf.PI / 180;
+            // i * 360 / 8 gives steps of 45 degrees, all the way round.
+            float ang = (i * 360 / 8) * Mathf.PI / 180;
             Ray ray = new Ray(this.transform.position, new Vector3(Mathf.Cos(ang), Mathf.Sin(ang)));
             RaycastHit hit;
             if (Physics.Raycast(ray, out hit, this.transform.localScale.x * 0.1f)) {

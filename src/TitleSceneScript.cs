@@ -46,6 +46,8 @@ public class TitleSceneScript : MonoBehaviour {
 		CsvDebug debug = Global.Instance._csv._csvDebug.getData(1);	//リストにしたいときはこれを
 		// The starting stage comes from debug CSV row 1, not from saved progress.
 		Global.Instance.LEVEL = debug._start;
+		// Each game started from here counts as a play.
+		Global.Instance.PLAY_COUNT ++;
 
 		//ゲーム開始
 		PotalScript.changeScene("GameScene");

@@ -51,4 +51,14 @@ public class DataTests : World {
 		Assert.False(g._tutorialPopup);
 		Assert.Equal(new object[] { 12, 12, 9.5f, 0.25f, 1, 4, true }, new object[] { g.LEVEL, g.lastLevel(), g.HP, g.SE, g.BONUS_HP, g.PLAY_COUNT, g.getGoodFlg(1) });
 	}
+
+	[Fact]
+	public void TheHundredthGamePlayedUnlocksIllustrationFiveOnAClear() {
+		PlayerPrefs.SetInt("_playCount", 98);
+		DebugRow()._clearButton = 1;
+		StartGame();
+		Run("click PauseButton", "click TitleButton", "frames 100", "click StartButton", "frames 100");
+		Run("click ClearButton", "frames 2");
+		Assert.Equal("good5", GameObject.Find("illust").GetComponent<UnityEngine.UI.Image>().sprite.name);
+	}
 }

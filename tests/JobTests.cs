@@ -65,6 +65,7 @@ public class JobTests : World {
 		Assert.Equal("bgm_game2", Music().clip.name);
 		Run("click OkButton", "click PauseButton", "click TitleButton", "frames 100", "click StartButton", "frames 100");
 		Assert.False(Shown("Tutorial"));
+		Assert.Equal(2, Global.Instance.PLAY_COUNT);
 	}
 
 	[Fact]

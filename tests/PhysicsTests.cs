@@ -66,6 +66,15 @@ public class PhysicsTests : World {
 	}
 
 	[Fact]
+	public void AllEightRaysOfAVirusRingedEvenlyCount() {
+		StartGame();
+		EnemyScript virus = Pin(Viruses()[0], 0, 0);
+		Ring(0, 0);
+		Run("frames 70");
+		Assert.Equal(0.8f, virus.transform.Find("base").Find("CircleRange").GetComponent<EnemyDistanceScript>().totalLen(), 4);
+	}
+
+	[Fact]
 	public void AVirusBouncesOffTheWalls() {
 		StartGame();
 		Rigidbody virus = Viruses()[0].GetComponent<Rigidbody>();
