@@ -26,7 +26,7 @@ public class PhysicsTests : World {
 	}
 
 	[Fact]
-	public void AHeldPotionBreaksOnALiveVirus() {
+	public void AHeldPotionBreaksOnALiveVirusAndIsDroppedOnAPotion() {
 		StartGame();
 		Pin(Viruses()[0], 0, 0);
 		Run("down " + At(1.5f, 0), "frames 5", "move " + At(0, 0), "frames 10");
@@ -34,6 +34,11 @@ public class PhysicsTests : World {
 		Assert.Single(Object.FindObjectsOfType<kusuriBreakScript>());
 		Assert.Contains("one shot s03_se02", Output);
 		Assert.Equal(24f, Global.Instance.HP);
+		Run("up", "frames 60", "down " + At(1, 3), "frames 20", "up", "frames 300");
+		Run("down " + At(1, 2), "frames 5", "move " + At(1, 5), "frames 20");
+		Assert.All(Object.FindObjectsOfType<kusuriScript>(), k => Assert.False(k.IsCreateTime));
+		Assert.Equal(22f, Global.Instance.HP);
+		Assert.Empty(Object.FindObjectsOfType<kusuriBreakScript>());
 	}
 
 	[Fact]
@@ -72,6 +77,24 @@ public class PhysicsTests : World {
 		Ring(0, 0);
 		Run("frames 70");
 		Assert.Equal(0.8f, virus.transform.Find("base").Find("CircleRange").GetComponent<EnemyDistanceScript>().totalLen(), 4);
+	}
+
+	[Fact]
+	public void WithTheMovingLiveRangeOnlyATaggedThingInRangeLetsTheRaysHurt() {
+		DebugRow()._dircJugde = 1;
+		StartGame();
+		EnemyScript virus = Pin(Viruses()[0], 0, 0);
+		virus._hp = 60;
+		Ring(0, 0);
+		Run("frames 90");
+		Assert.True(virus._hp > 60);
+		var inRange = new GameObject("drop", typeof(SphereCollider));
+		inRange.tag = "Kusuri";
+		inRange.GetComponent<SphereCollider>().isTrigger = true;
+		inRange.transform.position = new Vector3(0, 0.3f, 0);
+		inRange.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
+		Run("frames 30");
+		Assert.True(virus._hp < 60);
 	}
 
 	[Fact]
