@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Acceleration }
 
 	public class PhysicMaterial : Object {
 		public float bounciness;
@@ -18,7 +18,7 @@ namespace UnityEngine {
 		Vector3 acceleration;
 		public Quaternion rotation { get { return transform.localRotation; } }
 		public void AddForce(Vector3 force, ForceMode mode) {
-			acceleration += mode == ForceMode.Acceleration ? force : force / mass;
+			acceleration += force;
 		}
 		internal void Move(float dt) {
 			velocity = (velocity + acceleration * dt) / (1 + drag * dt);
