@@ -132,7 +132,7 @@ namespace UnityEngine {
 				for (int j = i + 1; j < all.Count; j++) {
 					Collider a = all[i], b = all[j];
 					Rigidbody ra = bodies[a], rb = bodies[b];
-					if (ra == rb || a.destroyed || b.destroyed) continue;
+					if (ra == rb) continue;
 					Vector3 normal;
 					float depth = Overlap(a, b, out normal);
 					if (depth <= 0) continue;
