@@ -390,6 +390,7 @@ public class GameRootScript : MonoBehaviour {
 		Text text = t.GetComponent<Text>();
 		int no =Global.Instance.lastLevel();
 		no = no - 10;
+		no = (no <= 1) ? 1 : no;
 		text.text = "動画広告を見て" + no + "ステージをブースト！！";
 	}
 	public void closeDialogVideo()

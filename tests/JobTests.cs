@@ -165,6 +165,16 @@ public class JobTests : World {
 	}
 
 	[Fact]
+	public void BoostBelowStageElevenOffersAndPlaysStageOne() {
+		PlayerPrefs.SetInt("_lastLevel", 8);
+		StartGame(5);
+		Run("click VideoButton");
+		Assert.Equal("動画広告を見て1ステージをブースト！！", TextOf("Text"));
+		Run("click PlayButton", "frames 3");
+		Assert.Equal(new object[] { 1, "STAGE1" }, new object[] { Global.Instance.LEVEL, TextOf("StageText") });
+	}
+
+	[Fact]
 	public void DebugClearButtonKillsEveryVirusAndMutekiMakesThrowsFree() {
 		DebugRow()._clearButton = 1;
 		DebugRow()._muteki = 1;
