@@ -119,7 +119,7 @@ namespace UnityEngine {
 		}
 
 		static List<Collider> Colliders() {
-			return Engine.ActiveObjects().SelectMany(g => g.comps.OfType<Collider>()).Where(c => c.enabled).ToList();
+			return Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToList();
 		}
 
 		/// <summary>One fixed step: move the bodies, then resolve contacts and report triggers.</summary>
