@@ -200,9 +200,8 @@ public class PotalScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // ANDROIDの対応
-        if (Input.GetKey(KeyCode.Escape)) {
-            // Held Escape sets this every frame, restarting the exit flow while the key stays
-            // down.
+        if (Input.GetKeyDown(KeyCode.Escape)) {
+            // Only the frame the key goes down starts the exit flow, once per press.
             _endStep = 1;
         }
         fadeUpdate();

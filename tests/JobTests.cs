@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using NendUnityPlugin.AD;
 using UnityEngine;
@@ -231,8 +232,8 @@ public class JobTests : World {
 	public void EscapeShowsTheExitAdWhoseQuitAnswerSavesAndQuits() {
 		Boot();
 		AdInterstitial.answer = -1;
-		Run("key Escape", "frames 5");
-		Assert.Contains("[ad] interstitial 12", Output);
+		Run("key Escape", "frames 1", "key Escape", "frames 1", "key Escape", "frames 3");
+		Assert.Single(Regex.Matches(Output, @"\[ad\] interstitial 12"));
 		Assert.False(Engine.quit);
 		AdInterstitial.answer = 1;
 		Run("key Escape", "frames 5");

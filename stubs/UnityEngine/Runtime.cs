@@ -19,7 +19,7 @@ namespace UnityEngine {
 	/// <summary>Mouse button 0 and keys, set by the host and tests between frames.</summary>
 	public static class Input {
 		static bool held, wasHeld, down;
-		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		static HashSet<KeyCode> keys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
 		public static Vector3 mousePosition;
 		public static void SetMouseButton(bool pressed) { held = pressed; }
 		/// <summary>Holds the key during the next frame.</summary>
@@ -27,9 +27,11 @@ namespace UnityEngine {
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+		/// <summary>True only in a frame that holds the key after one that did not.</summary>
+		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
 		internal static void BeginFrame() { down = held && !wasHeld; wasHeld = held; }
-		internal static void EndFrame() { keys.Clear(); }
-		internal static void Clear() { held = wasHeld = down = false; keys.Clear(); mousePosition = Vector3.zero; }
+		internal static void EndFrame() { lastKeys = keys; keys = new HashSet<KeyCode>(); }
+		internal static void Clear() { held = wasHeld = down = false; keys.Clear(); lastKeys.Clear(); mousePosition = Vector3.zero; }
 	}
 
 	public static class Debug {
