@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
@@ -288,7 +289,17 @@ public class PotalScript : MonoBehaviour {
         string filename = "screenShot.png";
         string path = Application.persistentDataPath + "/"+filename;
         // Passes a bare file name while the shared path is built from persistentDataPath.
+        File.Delete(path);
         Application.CaptureScreenshot(filename);
+        GameObject.Find("potal").GetComponent<PotalScript>().StartCoroutine(shareWhenCaptured(text, path));
+    }
+    /// <summary>
+    /// The capture is written at the end of the frame, so the share waits for the new file.
+    /// </summary>
+    static IEnumerator shareWhenCaptured(string text, string path) {
+        while (!File.Exists(path)) {
+            yield return null;
+        }
         shareWithImagePath(text, path);
     }
 

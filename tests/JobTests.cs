@@ -253,9 +253,12 @@ public class JobTests : World {
 	[Fact]
 	public void AScreenshotShareReachesTheShareSheetWithTheTagAndLinks() {
 		Boot();
+		string path = Application.persistentDataPath + "/screenShot.png";
+		Directory.CreateDirectory(Application.persistentDataPath);
+		File.WriteAllText(path, "old");
 		PotalScript.shareWithScreenShot("shot");
-		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "screenShot.png")));
-		Assert.Contains("[share] image: " + Application.persistentDataPath + "/screenShot.png", Output);
+		Run("frames 3");
+		Assert.Contains("[share] image: " + path + " (" + new FileInfo(path).Length + " bytes)", Output);
 		Assert.Contains("http://app.example/download", Output);
 		Assert.Contains("[share] url: https://video.example/v/share", Output);
 	}

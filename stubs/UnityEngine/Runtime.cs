@@ -55,9 +55,15 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in Engine.Behaviours()) Engine.Send(b, "OnApplicationQuit");
 			Console.WriteLine("[app] quit");
 		}
-		public static void CaptureScreenshot(string filename) {
-			Directory.CreateDirectory(persistentDataPath);
-			File.WriteAllBytes(Path.Combine(persistentDataPath, filename), blankPng);
+		internal static readonly List<string> captures = new List<string>();
+		/// <summary>Written at the end of the frame, as Unity does.</summary>
+		public static void CaptureScreenshot(string filename) { captures.Add(filename); }
+		internal static void WriteCaptures() {
+			foreach (string filename in captures) {
+				Directory.CreateDirectory(persistentDataPath);
+				File.WriteAllBytes(Path.Combine(persistentDataPath, filename), blankPng);
+			}
+			captures.Clear();
 		}
 	}
 
