@@ -74,8 +74,6 @@ public class EnemyLiveScript : MonoBehaviour {
         }
         bool flg = false;
         if (_collFlg) {
-            // Cleared here and set again by OnTriggerStay during physics.
-            _collFlg = false;
             float val = 0.3f * _linkEscript._enemyCircleRangeEffect;
             // Damage applies when the free rays reach 0.3 * effect; with effect 1, three rays
             // (0.3) are enough.
@@ -88,6 +86,12 @@ public class EnemyLiveScript : MonoBehaviour {
             // With no contact, or too few free rays, the enemy recovers.
             _attackPower = _linkEscript._enemyCureSpeed;
         }
+    }
+
+    // Cleared before each physics step and set again by OnTriggerStay, so a frame with no step
+    // keeps the last step's contact.
+    void FixedUpdate() {
+        _collFlg = false;
     }
 
     void OnTriggerStay(Collider coll) {

@@ -93,7 +93,13 @@ public class PhysicsTests : World {
 		inRange.GetComponent<SphereCollider>().isTrigger = true;
 		inRange.transform.position = new Vector3(0, 0.3f, 0);
 		inRange.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
-		Run("frames 30");
+		Run("frames 2");
+		EnemyLiveScript live = virus.transform.Find("base").Find("LiveRange").GetComponent<EnemyLiveScript>();
+		// Frames with no physics step between them keep the contact.
+		for (int i = 0; i < 28; i++) {
+			Run("frames 1");
+			Assert.True(live.attackPower() < 0, "cured at frame " + Engine.frameCount);
+		}
 		Assert.True(virus._hp < 60);
 	}
 
