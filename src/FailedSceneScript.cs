@@ -107,7 +107,7 @@ public class FailedSceneScript : MonoBehaviour {
 	{
 		int stage = Global.Instance.LEVEL;
 
-		PotalScript.share("ステージ" + stage + "クリア！");
+		PotalScript.share("ステージ" + stage + "で失敗…");
 
 		MySoundPlayer.Instance.playSE("se01");
 	}
