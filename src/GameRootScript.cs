@@ -145,22 +145,22 @@ public class GameRootScript : MonoBehaviour {
 			// prefabs.
 			for(int i = 0; i < data.cntA; i++)
 			{
-					GameObject go = Instantiate(_enemy[0]) as GameObject;
+					GameObject go = Instantiate(_enemy[0]);
 					go.transform.parent = this.transform;
 			}
 			for(int i = 0; i < data.cntB; i++)
 			{
-					GameObject go = Instantiate(_enemy[1]) as GameObject;
+					GameObject go = Instantiate(_enemy[1]);
 					go.transform.parent = this.transform;
 			}
 			for(int i = 0; i < data.cntC; i++)
 			{
-					GameObject go = Instantiate(_enemy[2]) as GameObject;
+					GameObject go = Instantiate(_enemy[2]);
 					go.transform.parent = this.transform;
 			}
 			for(int i = 0; i < data.cntD; i++)
 			{
-					GameObject go = Instantiate(_enemy[3]) as GameObject;
+					GameObject go = Instantiate(_enemy[3]);
 					go.transform.parent = this.transform;
 			}
 		}
@@ -249,7 +249,7 @@ public class GameRootScript : MonoBehaviour {
 					// instead.
 					if(1.0f <= hp)
 					{
-						_currentKusuri = Instantiate(_kusuri01) as GameObject;
+						_currentKusuri = Instantiate(_kusuri01);
 
 						_currentKusuri.transform.parent = this.transform;
 

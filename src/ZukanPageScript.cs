@@ -17,7 +17,7 @@ public class ZukanPageScript : MonoBehaviour {
 		// Indexes run from 1 to 6. Entry 0 of each sprite list is never shown, so each list needs
 		// at least 7 entries.
 		for(int cnt = 1;cnt<=6;cnt++){
-			GameObject item = (GameObject)Instantiate(_zukanParts);	//Prefab :シーンのゲームオブジェクト読み込み
+			GameObject item = Instantiate(_zukanParts);	//Prefab :シーンのゲームオブジェクト読み込み
 			// Setting parent keeps the world transform; ZukanPartsScript.reset then zeroes
 			// position and resets scale.
 			item.transform.parent = parent1;
@@ -31,7 +31,7 @@ public class ZukanPageScript : MonoBehaviour {
 
 
 		for(int cnt = 1;cnt<=6;cnt++){
-			GameObject item = (GameObject)Instantiate(_zukanParts);	//Prefab
+			GameObject item = Instantiate(_zukanParts);	//Prefab
 			item.transform.parent = parent2;
 			ZukanPartsScript zps = item.GetComponent<ZukanPartsScript>();
 			zps.reset(false, cnt, _badList, _badListShadow);
