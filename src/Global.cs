@@ -71,7 +71,7 @@ public class Global : ScriptableObject {
 		{
 			_HP = value;
 			_HP = (_HP < 0.0f) ? 0.0f : _HP;
-			_HP = (100.0f < _HP) ? 100.0f : _HP;
+			_HP = (MAX_HP < _HP) ? MAX_HP : _HP;
 		}
 	}
 
@@ -137,14 +137,14 @@ public class Global : ScriptableObject {
 		if(clear)
 		{
 			tmp[1] = true;
-			tmp[2] = (BUF_SIZE <= lv) && (1 == hp);
+			tmp[2] = (10 <= lv) && (1 == hp);
 			// An already unlocked illustration can come again by chance, here 20%.
 			tmp[2] |= ( (0.2f) > Random.value) ? _illustGood[2] : false;
 			tmp[3] = (21 == lv);
 			tmp[3] |= ( (0.15f) > Random.value) ? _illustGood[3] : false;
 			tmp[4] = (31 == lv);
 			tmp[4] |= ( (0.10f) > Random.value) ? _illustGood[4] : false;
-			tmp[5] = (MAX_HP <= play);
+			tmp[5] = (100 <= play);
 			tmp[5] |= ( (0.04f) > Random.value) ? _illustGood[5] : false;
 			// Needs illustration 5 already unlocked, a level of 41-49 and a 10% roll.
 			tmp[6] = _illustGood[5] && (41 <= lv) && (lv <= 49) && (Random.value < 0.1f);
@@ -172,7 +172,7 @@ public class Global : ScriptableObject {
 			tmp[3] |= ( (0.15f) > Random.value) ? _illustBad[3] : false;
 			tmp[4] = (31 <= lv) && (lv <= 50) && (1 == cnt);
 			tmp[4] |= ( (0.10f) > Random.value) ? _illustBad[4] : false;
-			tmp[5] = (MAX_HP <= play) && (41 <= lv);
+			tmp[5] = (100 <= play) && (41 <= lv);
 			tmp[5] |= ( (0.04f) > Random.value) ? _illustBad[5] : false;
 			tmp[6] = _illustBad[5] && (41 <= lv) && (lv <= 49) && (Random.value < 0.1f);
 			tmp[6] |= ( (0.01f) > Random.value) ? _illustBad[6] : false;
