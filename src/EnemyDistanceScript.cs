@@ -9,8 +9,8 @@ public class EnemyDistanceScript : MonoBehaviour {
     void Start() {
         //  CircleRangeSizeの10倍の大きさにする
         Transform circleParent = this.transform.parent;
-        Transform enemyBase = circleParent.transform.parent;
-        EnemyScript escript = enemyBase.GetComponent<EnemyScript>();
+        Transform enemyRoot = circleParent.transform.parent;
+        EnemyScript escript = enemyRoot.GetComponent<EnemyScript>();
         // Ten times the range size; the raycast length below is localScale * 0.1, so it equals the
         // range size.
         float scale = 10.0f * escript._enemyCircleRangeSize;

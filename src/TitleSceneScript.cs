@@ -20,13 +20,13 @@ public class TitleSceneScript : MonoBehaviour {
 
 		PotalScript.setBGM(_bgm);
 
-		NendAdBanner m_bottomBannerAdView = GameObject.Find("NendAdBanner").GetComponent<NendAdBanner>();
+		NendAdBanner m_topBannerAdView = GameObject.Find("NendAdBanner").GetComponent<NendAdBanner>();
+		m_topBannerAdView.Resume();
+		m_topBannerAdView.Show();
+
+		NendAdBanner m_bottomBannerAdView = GameObject.Find("NendAdBannerBottom").GetComponent<NendAdBanner>();
 		m_bottomBannerAdView.Resume();
 		m_bottomBannerAdView.Show();
-
-		NendAdBanner m_bottomBannerAdView2 = GameObject.Find("NendAdBannerBottom").GetComponent<NendAdBanner>();
-		m_bottomBannerAdView2.Resume();
-		m_bottomBannerAdView2.Show();
 
 		//広告読み込み
 		if(Random.value*100f < 33f) AdInterstitial.loadInterstitial(2);	//3分の１の確率で広告を挟む

@@ -25,8 +25,8 @@ public class ZukanPartsScript : MonoBehaviour {
 		// The lambda captures good and idx for this tile.
 		b3.onClick.AddListener(()=>{
 			var dObj = GameObject.Find("zukan_root");
-			var owj = dObj.GetComponent<ZukanSceneScript>();
-			owj.openDialog(good,idx);
+			var zukanScene = dObj.GetComponent<ZukanSceneScript>();
+			zukanScene.openDialog(good,idx);
 		});
 
 
