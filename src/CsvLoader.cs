@@ -11,15 +11,13 @@ public class CsvLoader {
         try {
             // Resourcesからテキストファイルを読み込む
             Debug.Log(Application.dataPath + "/" + filePath);
-            string TextLines = string.Empty;
             // Drops the extension, since Resources.Load takes the path without it; "csv/stage.csv"
             // becomes "csv/stage".
             string[] tmp = filePath.Split(new char[] { '.' });
             Debug.Log(tmp[0]);
             TextAsset csvFile = Resources.Load<TextAsset>(tmp[0]);
             // A missing asset throws here and ends up as a null return.
-            TextLines = csvFile.text;
-            return TextLines;
+            return csvFile.text;
         } catch (Exception e) {
             Debug.Log(e);
         }

@@ -36,8 +36,7 @@ public class Enemy2HitScript : MonoBehaviour {
         if (_linkEscript.getDeath()) {
             return;
         }
-        Vector3 val = Vector3.zero;
-        val = _RB.velocity;
+        Vector3 val = _RB.velocity;
         // Random.value is already 0 to 1, so the range is -1 to 1.
         val.x = Mathf.Abs(Random.value) * 2.0f - 1.0f;
         val.y = Mathf.Abs(Random.value) * 2.0f - 1.0f;
