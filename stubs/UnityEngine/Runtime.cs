@@ -26,7 +26,6 @@ namespace UnityEngine {
 		public static void HoldKey(KeyCode key) { keys.Add(key); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		/// <summary>True only in a frame that holds the key after one that did not.</summary>
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
 		internal static void BeginFrame() { down = held && !wasHeld; wasHeld = held; }
